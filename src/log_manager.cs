@@ -23,10 +23,10 @@ namespace ModbusSlaveSimulation
             try
             {
                 _file_dir = log_file_dir;
-                // Makes sure plain concatenation below yields a path inside the directory, e.g.
-                // "C:\logs" becomes "C:\logs\".
-                if (!_file_dir.EndsWith(@"\"))
-                    _file_dir += @"\";
+                // Makes sure plain concatenation below yields a path inside the directory, with
+                // the platform's separator, e.g. "logs" becomes "logs/" (on Windows "logs\").
+                if (!_file_dir.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    _file_dir += Path.DirectorySeparatorChar;
 
                 _files_name = new string[addr_qty];
                 int addr = addr_start;

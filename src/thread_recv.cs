@@ -189,7 +189,10 @@ namespace ModbusSlaveSimulation
                                         buf[1 + j] = adu.func_data_buf[j];
                                     }
                                     thread_manager.que_recv_byte_buf.Enqueue(buf);
-                                    if (cfg_settings.modbus_data.Protocol == 0)
+                                    // Only requests inside the range get a reply, and so a
+                                    // socket, keeping this queue in step with the reply queue.
+                                    if ((cfg_settings.modbus_data.Protocol == 0) &&
+                                        (Array.Exists(status_arg.mb_arg, m => m.slave_addr == adu.slave_addr)))
                                     {
                                         thread_manager.que_socket_fd.Enqueue(modbus_proc.fd_recv);
                                     }
