@@ -22,6 +22,7 @@ namespace ModbusSlaveSimulation.Tests
         public readonly thread_manager mgr;
         public readonly List<string> messages = new List<string>();
         public thread_manager.status_class send_status, recv_status;
+        private readonly ManualResetEvent stopped = new ManualResetEvent(false);
 
         public SlaveRun(cfg_data cfg)
         {
@@ -34,14 +35,28 @@ namespace ModbusSlaveSimulation.Tests
             lock (messages)
             {
                 if (type == (int)Form_Main.UI_TYPE.DBG_WND) messages.Add((string)argv);
+                if ("Stoped\r\n".Equals(argv)) stopped.Set();
                 if (type == (int)Form_Main.UI_TYPE.GRID_UPDATE_SEND) send_status = (thread_manager.status_class)argv;
                 if (type == (int)Form_Main.UI_TYPE.GRID_UPDATE_RECV) recv_status = (thread_manager.status_class)argv;
             }
         }
 
+        /// <summary>
+        /// Stops the run and waits for its end as Form_Main does before Start is offered again:
+        /// the workers close the log files, held in a static field, after "Stoped".
+        /// </summary>
+        public void Stop()
+        {
+            if (!mgr.run_flag) return;
+            mgr.mthread_stop();
+            stopped.WaitOne(5000);
+            stopped.Reset();
+            Thread.Sleep(100);
+        }
+
         public void Dispose()
         {
-            mgr.mthread_stop();
+            Stop();
         }
     }
 

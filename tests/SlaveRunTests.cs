@@ -103,7 +103,6 @@ namespace ModbusSlaveSimulation.Tests
             using (new SlaveRun(cfg))
             using (TcpClient a = Harness.Connect(port))
                 Harness.Request(a, 1, 1, 3, 0, 0, 0, 1);
-            Thread.Sleep(500);
             Assert.Contains("recv request", ReadLog(cfg.LogDir, "SlaveLog_01.txt"));
             Assert.Contains("send response", ReadLog(cfg.LogDir, "SlaveLog_01.txt"));
             Assert.Equal("", ReadLog(cfg.LogDir, "SlaveLog_02.txt"));
@@ -116,7 +115,6 @@ namespace ModbusSlaveSimulation.Tests
             using (new SlaveRun(cfg))
             using (TcpClient a = Harness.Connect(port))
                 Harness.Request(a, 1, 1, 3, 0, 0, 0, 1);
-            Thread.Sleep(500);
             Assert.Equal("", ReadLog(cfg.LogDir, "SlaveLog_01.txt"));
             Assert.DoesNotContain("thread recv", ReadLog(cfg.LogDir, "SlaveLog_thread.txt"));
             Assert.Contains("send:", ReadLog(cfg.LogDir, "SlaveLog_data.txt"));
@@ -130,7 +128,7 @@ namespace ModbusSlaveSimulation.Tests
             {
                 TcpClient a = Harness.Connect(port);
                 Assert.Equal("00-01-00-00-00-" + REPLY_03, Harness.Request(a, 1, 1, 3, 0, 0, 0, 1));
-                run.mgr.mthread_stop();
+                run.Stop();
                 Assert.False(run.mgr.run_flag);
                 Assert.Equal(0, a.GetStream().Read(new byte[8], 0, 8));
 

@@ -33,6 +33,11 @@ namespace myLibrary.yProtocol
         private List<client_class> clients = new List<client_class>();
         private int next_client;
         private object locker = new object();
+        /// <summary>
+        /// Notices gathered under the lock and told after it is released, so that a handler that
+        /// waits on another thread never holds the lock.
+        /// </summary>
+        private List<string> notices = new List<string>();
 
         /// <summary>
         /// mode 1 is the slave side, the one this library has; an empty ip_addr listens on every
@@ -64,49 +69,58 @@ namespace myLibrary.yProtocol
                 listener = fd;
                 notice("Listening on port " + listen_port);
             }
+            tell_notices();
         }
 
         public int recv(ref ArrayList adu_list)
         {
+            int qty;
             lock (locker)
             {
-                adu_list.Clear();
-                if (listener == null)
-                    return -1;
-                try
-                {
-                    while (listener.Poll(0, SelectMode.SelectRead))
-                        accept_client();
-                }
-                catch (Exception ex)
-                {
-                    notice("Listen failed:" + ex.Message);
-                    return -1;
-                }
-
-                // Clients take turns, so one that keeps sending cannot starve the others.
-                List<client_class> gone = new List<client_class>();
-                for (int n = 0; (n < clients.Count) && (adu_list.Count == 0); n++)
-                {
-                    client_class client = clients[(next_client + n) % clients.Count];
-                    if (!read_client(client, adu_list))
-                    {
-                        gone.Add(client);
-                    }
-                    else if (adu_list.Count > 0)
-                    {
-                        fd_recv = client.fd;
-                        next_client += n + 1;
-                    }
-                }
-                foreach (client_class client in gone)
-                {
-                    clients.Remove(client);
-                    client.fd.Close();
-                    notice("Disconnected " + client.name);
-                }
-                return adu_list.Count;
+                qty = recv_clients(adu_list);
             }
+            tell_notices();
+            return qty;
+        }
+
+        private int recv_clients(ArrayList adu_list)
+        {
+            adu_list.Clear();
+            if (listener == null)
+                return -1;
+            try
+            {
+                while (listener.Poll(0, SelectMode.SelectRead))
+                    accept_client();
+            }
+            catch (Exception ex)
+            {
+                notice("Listen failed:" + ex.Message);
+                return -1;
+            }
+
+            // Clients take turns, so one that keeps sending cannot starve the others.
+            List<client_class> gone = new List<client_class>();
+            for (int n = 0; (n < clients.Count) && (adu_list.Count == 0); n++)
+            {
+                client_class client = clients[(next_client + n) % clients.Count];
+                if (!read_client(client, adu_list))
+                {
+                    gone.Add(client);
+                }
+                else if (adu_list.Count > 0)
+                {
+                    fd_recv = client.fd;
+                    next_client += n + 1;
+                }
+            }
+            foreach (client_class client in gone)
+            {
+                clients.Remove(client);
+                client.fd.Close();
+                notice("Disconnected " + client.name);
+            }
+            return adu_list.Count;
         }
 
         private void accept_client()
@@ -171,41 +185,49 @@ namespace myLibrary.yProtocol
         /// </summary>
         public int send(byte slave, byte[] data, int len)
         {
+            int qty;
             lock (locker)
             {
-                client_class client = clients.Find(c => c.fd == fd_send);
-                if (client == null)
-                {
-                    notice("Reply to slave " + slave.ToString("X2") + " dropped: client gone");
-                    return 0;
-                }
-                byte[] frame = new byte[7 + len];
-                while (client.mbap.Count > 0)
-                {
-                    byte[] request = client.mbap.Dequeue();
-                    if (request[6] == slave)
-                    {
-                        frame[0] = request[0];
-                        frame[1] = request[1];
-                        break;
-                    }
-                }
-                frame[4] = (byte)((len + 1) >> 8);
-                frame[5] = (byte)(len + 1);
-                frame[6] = slave;
-                Array.Copy(data, 0, frame, 7, len);
-                try
-                {
-                    client.fd.Send(frame);
-                }
-                catch (Exception ex)
-                {
-                    notice("Send to " + client.name + " failed:" + ex.Message);
-                    return 0;
-                }
-                log_frame("send:", frame, frame.Length);
-                return len;
+                qty = send_client(slave, data, len);
             }
+            tell_notices();
+            return qty;
+        }
+
+        private int send_client(byte slave, byte[] data, int len)
+        {
+            client_class client = clients.Find(c => c.fd == fd_send);
+            if (client == null)
+            {
+                notice("Reply to slave " + slave.ToString("X2") + " dropped: client gone");
+                return 0;
+            }
+            byte[] frame = new byte[7 + len];
+            while (client.mbap.Count > 0)
+            {
+                byte[] request = client.mbap.Dequeue();
+                if (request[6] == slave)
+                {
+                    frame[0] = request[0];
+                    frame[1] = request[1];
+                    break;
+                }
+            }
+            frame[4] = (byte)((len + 1) >> 8);
+            frame[5] = (byte)(len + 1);
+            frame[6] = slave;
+            Array.Copy(data, 0, frame, 7, len);
+            try
+            {
+                client.fd.Send(frame);
+            }
+            catch (Exception ex)
+            {
+                notice("Send to " + client.name + " failed:" + ex.Message);
+                return 0;
+            }
+            log_frame("send:", frame, frame.Length);
+            return len;
         }
 
         public void stop()
@@ -222,12 +244,27 @@ namespace myLibrary.yProtocol
                     notice("Stop listening on port " + listen_port);
                 }
             }
+            tell_notices();
         }
 
         private void notice(string msg)
         {
-            if (myLibModbusNoticeEvent != null)
-                myLibModbusNoticeEvent(this, new myLibModbusNoticeEventArgs(msg));
+            notices.Add(msg);
+        }
+
+        private void tell_notices()
+        {
+            string[] msgs;
+            lock (locker)
+            {
+                msgs = notices.ToArray();
+                notices.Clear();
+            }
+            foreach (string msg in msgs)
+            {
+                if (myLibModbusNoticeEvent != null)
+                    myLibModbusNoticeEvent(this, new myLibModbusNoticeEventArgs(msg));
+            }
         }
     }
 }
