@@ -20,7 +20,7 @@ namespace ModbusSlaveSimulation.Tests
     internal sealed class SlaveRun : IDisposable
     {
         public readonly thread_manager mgr;
-        public readonly List<string> messages = new List<string>();
+        private readonly List<string> messages = new List<string>();
         public thread_manager.status_class send_status, recv_status;
         private readonly ManualResetEvent stopped = new ManualResetEvent(false);
 
@@ -39,6 +39,11 @@ namespace ModbusSlaveSimulation.Tests
                 if (type == (int)Form_Main.UI_TYPE.GRID_UPDATE_SEND) send_status = (thread_manager.status_class)argv;
                 if (type == (int)Form_Main.UI_TYPE.GRID_UPDATE_RECV) recv_status = (thread_manager.status_class)argv;
             }
+        }
+
+        public string[] Messages()
+        {
+            lock (messages) return messages.ToArray();
         }
 
         /// <summary>

@@ -69,8 +69,8 @@ namespace ModbusSlaveSimulation.Tests
             using (TcpClient c = Harness.Connect(port))
             {
                 Assert.Equal(0, c.GetStream().Read(new byte[8], 0, 8));
-                Assert.Contains(run.messages, m => m.StartsWith("Refused"));
                 Assert.Equal("00-01-00-00-00-" + REPLY_03, Harness.Request(b, 1, 1, 3, 0, 0, 0, 1));
+                Assert.Contains(run.Messages(), m => m.StartsWith("Refused"));
             }
         }
 
