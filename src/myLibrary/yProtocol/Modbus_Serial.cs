@@ -63,8 +63,7 @@ namespace myLibrary.yProtocol
                     qty = port.Read(data, 0, qty);
                     for (int i = 0; i < qty; i++)
                         buf.Add(data[i]);
-                    silence.Reset();
-                    silence.Start();
+                    silence.Restart();
                 }
             }
             catch (Exception)
