@@ -18,7 +18,7 @@ namespace myLibrary.yProtocol
             public string name;
             public List<byte> buf = new List<byte>();
             /// <summary>
-            /// MBAP headers of the requests not answered yet, oldest first.
+            /// The requests not answered yet, oldest first; each is led by its MBAP header.
             /// </summary>
             public Queue<byte[]> mbap = new Queue<byte[]>();
         }
