@@ -106,7 +106,7 @@ namespace ModbusSlaveSimulation
                 // Errors from a form that is closing, disposed or not yet shown are dropped
                 // silently; anything else is shown to the user.
                 if ((ex.Message.IndexOf("Form_Main") <= 0) &&
-                    (ex.Message.IndexOf("until the window handle has been created") <= 0) &&
+                    (ex.Message.IndexOf("until the window handle") <= 0) &&
                     (ex.Message.IndexOf("disposed") <= 0))
                 {
                     string em = "generic_update_UI Exception: " + ex.Message + "\r\n";

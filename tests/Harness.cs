@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ModbusSlaveSimulation;
+using Xunit;
 
 // thread_manager keeps its queues and log manager in static fields, as one program run does.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -54,7 +55,7 @@ namespace ModbusSlaveSimulation.Tests
         {
             if (!mgr.run_flag) return;
             mgr.mthread_stop();
-            stopped.WaitOne(5000);
+            Assert.True(stopped.WaitOne(5000));
             stopped.Reset();
             Thread.Sleep(100);
         }

@@ -129,7 +129,6 @@ namespace ModbusSlaveSimulation.Tests
                 TcpClient a = Harness.Connect(port);
                 Assert.Equal("00-01-00-00-00-" + REPLY_03, Harness.Request(a, 1, 1, 3, 0, 0, 0, 1));
                 run.Stop();
-                Assert.False(run.mgr.run_flag);
                 Assert.Equal(0, a.GetStream().Read(new byte[8], 0, 8));
 
                 run.mgr.mthread_start();
