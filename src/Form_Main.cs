@@ -61,7 +61,8 @@ namespace ModbusSlaveSimulation
 
             handle_update_ui = func_update_UI;
             // Setup runs off the constructor so the dialogs are shown after the form exists; it is
-            // marshalled back through generic_update_UI.
+            // marshalled back through generic_update_UI, which needs the window handle made here.
+            this.CreateHandle();
             db_operate_thread = new Thread(system_init);
             db_operate_thread.Start();
         }
@@ -172,6 +173,11 @@ namespace ModbusSlaveSimulation
                     // argv must be a thread_manager.status_class for these two codes; any other
                     // type makes the cast throw.
                     grid_update_task((thread_manager.status_class)argv, type);
+                }
+                else if (type == (int)UI_TYPE.SHOW_MSG_BOX)
+                {
+                    this.myMsgBox.show_msg((string)argv);
+                    this.myMsgBox.ShowDialog();
                 }
                 else if (type == (int)UI_TYPE.DBG_WND)
                 {

@@ -426,9 +426,8 @@ namespace ModbusSlaveSimulation
 
             try
             {
-                // The file is overwritten and written in ASCII, while get_cfg reads it as UTF-8;
-                // these agree only while every value is ASCII.
-                txt_wr = new txt_write(_cfg_filename, false, "ASCII");
+                // The file is overwritten and written in UTF-8, as get_cfg reads it.
+                txt_wr = new txt_write(_cfg_filename, false, "UTF-8");
 
                 // If Protocol holds no known value the tag is written with an empty value, which
                 // get_cfg then ignores.

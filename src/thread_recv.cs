@@ -150,8 +150,6 @@ namespace ModbusSlaveSimulation
                 if (cfg_settings.modbus_data.Protocol == 0)
                     dly = 1;
 
-                this._run_flag = true;
-
                 // Blocks until the thread manager releases this event, so reading begins only once
                 // the rest is ready.
                 thread_manager.weh[0].WaitOne();
@@ -228,6 +226,8 @@ namespace ModbusSlaveSimulation
         {
             try
             {
+                // Set before the worker runs, so that a stop() coming at once is not undone by it.
+                this._run_flag = true;
                 recv_td.Start();
             }
             catch (Exception ex)

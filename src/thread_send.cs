@@ -89,9 +89,6 @@ namespace ModbusSlaveSimulation
         {
             try
             {
-                // Set before the wait so that a failed init, which clears the flag, makes the loop
-                // exit at once.
-                _run_flag = true;
                 thread_manager.weh[1].WaitOne();
                 log_send(cfg_settings.modbus_data.MB_Addr_Qty, "thread send begin");
                 while (_run_flag)
@@ -139,7 +136,9 @@ namespace ModbusSlaveSimulation
             catch (Exception exc)
             {
                 myMsgBox.show_msg("Send failed:" + exc.Message);
-                myMsgBox.ShowDialog();
+                // Shown on a thread of its own, so this worker ends and stop() does not wait for
+                // the dialog to be closed.
+                new Thread(() => myMsgBox.ShowDialog()).Start();
                 log_send(cfg_settings.modbus_data.MB_Addr_Qty,
                         "thread send failed:" + exc.Message);
             }
@@ -154,6 +153,9 @@ namespace ModbusSlaveSimulation
         {
             try
             {
+                // Set before the worker runs and so before its wait, so that a failed init or a
+                // stop() coming at once, which clears the flag, makes the loop exit at once.
+                _run_flag = true;
                 send_td.Start();
             }
             catch (Exception exc)

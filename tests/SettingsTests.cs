@@ -26,6 +26,7 @@ namespace ModbusSlaveSimulation.Tests
             saved.modbus_data.MB_Addr_Qty = 20;
             saved.modbus_data.Listen_Mac_Cnn = 12;
             saved.modbus_data.NagleDisable = true;
+            saved.LogDir = Path.Combine(saved.LogDir, "Protokolle_ü");
             saved.save_cfg();
 
             cfg_data read = new cfg_data();
@@ -46,6 +47,29 @@ namespace ModbusSlaveSimulation.Tests
             Assert.Equal(new byte[] { 2 }, exception.Data_Byte);
             Assert.True(exception.Exception);
             Assert.False(((cfg_data.pdu_response_set)mb.pdu_resp_list[0]).Exception);
+        }
+
+        [Fact]
+        public void Start_shows_the_slave_settings_screen_on_the_main_window_thread_and_Cancel_closes_the_program()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "app_cfg.txt"), "app_cfg.txt");
+            Form_Main main = new Form_Main();
+            bool on_main_thread = false;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                Dlg_SlaveCfg dlg = Harness.Field<Dlg_SlaveCfg>(main, "cfg_dlg");
+                if ((dlg == null) || !dlg.Visible) return;
+                timer.Stop();
+                on_main_thread = !dlg.InvokeRequired;
+                dlg.BeginInvoke((MethodInvoker)delegate { dlg.DialogResult = DialogResult.Cancel; });
+            };
+            timer.Start();
+            Application.Run(main);
+
+            Assert.True(on_main_thread);
+            Assert.True(main.IsDisposed);
         }
 
         [Fact]
